@@ -1,0 +1,4 @@
+/// <summary>
+/// Signature for parameterless input callbacks.
+/// </summary>
+public delegate void InputType();
