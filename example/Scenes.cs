@@ -64,6 +64,19 @@ public static class Scenes
 	public static void Mode()
 	{
 		MainCamera();
+		ModeCtrl mode = Add<ModeCtrl>("ModeCtrl");
+		mode.sceneChoose = Obj("SceneChoose");
+		mode.characterChoose = Obj("CharacterChoose");
+		mode.characterChoose.active = false;
+		mode.buyButton = Obj("BuyButton");
+		mode.buyButton.active = false;
+		mode.backBtn = Obj("BackButton");
+		mode.FXSound = Add<AudioSource>("FXSound");
+		mode.buttonClip = new AudioClip("Button");
+		// Two pages of each kind, 40 units apart; the character pages show after the confirm.
+		mode.mode = new[] { Obj("Background0"), Obj("Background1", 40) };
+		mode.player = new[] { Obj("Player0"), Obj("Player1", 40), Obj("Player2"), Obj("Player3"), Obj("Lock", 40) };
+		mode.player[0].active = mode.player[1].active = false;
 	}
 
 	public static void GamePlay()

@@ -164,12 +164,14 @@ public class ModeCtrl : MonoBehaviour
 	//BuyButtonActive
 	void BuyButtonActive()
 	{
+		buyButton.active = playerIndex == 1 && isBunneyPurchased != 44;
 	}
 	
 	//购买Bunny
 	void BuyBunney()
 	{
 		ButtonClip(buttonClip);
+		Store.Buy("bunny", gameObject);
 	}
 	
 	//购买成功

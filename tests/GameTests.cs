@@ -14,6 +14,7 @@ public class GameTests
 	public GameTests()
 	{
 		File.Delete("PlayerPrefs.txt");
+		Store.paid = false;
 	}
 
 	StringWriter Run(params string[] commands)
@@ -30,6 +31,8 @@ public class GameTests
 		foreach (string command in commands)
 			Program.Command(command);
 	}
+
+	StringWriter ToMode(params string[] commands) => Run(new[] { "wait 4.5", "click PlayButton", "wait 0.1" }.Concat(commands).ToArray());
 
 	static GameObject Named(string name) => Engine.objects.First(o => o.name == name);
 	static T Get<T>(string name) where T : Component => Named(name).GetComponent<T>();
@@ -94,5 +97,67 @@ public class GameTests
 		PlayerPrefs.SetInt("musicNum", 1);
 		Run("wait 0.1");
 		Assert.Equal(0, AudioListener.volume);
+		AudioListener.volume = 1;
+		Then("wait 4.5", "click PlayButton", "wait 0.1");
+		Assert.Equal(0, AudioListener.volume);
+	}
+
+	static float X(string name) => Named(name).transform.position.x;
+
+	static bool[] Shown(params string[] names) => names.Select(n => Named(n).active).ToArray();
+
+	[Fact]
+	public void ModePagesBackgroundsThenConfirmsToTheCharacterPageAndBack()
+	{
+		string[] pages = { "SceneChoose", "Background0", "Background1", "CharacterChoose", "Player0", "Player1", "BackButton" };
+		ToMode("send ModeCtrl RightPageButton", "wait 0.3");
+		Assert.Equal((-40f, 0f), (X("Background0"), X("Background1")));
+		Then("send ModeCtrl LeftPageButton", "wait 0.3");
+		Assert.Equal((0f, 40f), (X("Background0"), X("Background1")));
+		Then("send ModeCtrl DetermineButton");
+		Assert.Equal(new[] { false, false, false, true, true, true, true }, Shown(pages));
+		Then("send ModeCtrl BackChooseScene");
+		Assert.Equal(new[] { true, true, true, false, false, false, false }, Shown(pages));
+		Assert.Equal("Mode", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ModePagesCharactersThenSavesTheChoicesAndLoadsGamePlay()
+	{
+		ToMode("send ModeCtrl RightPageButton", "send ModeCtrl DetermineButton", "send ModeCtrl RightPageButton", "wait 0.3");
+		Assert.Equal((-40f, 0f), (X("Player0"), X("Player1")));
+		Then("send ModeCtrl LeftPageButton", "wait 0.3");
+		Assert.Equal((0f, 40f), (X("Player0"), X("Player1")));
+		Then("send ModeCtrl RightPageButton", "send ModeCtrl DetermineButton", "wait 0.04");
+		Assert.Equal((1, 1), (PlayerPrefs.GetInt("BackGround"), PlayerPrefs.GetInt("Choose")));
+		Assert.Equal("GamePlay", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void RabbitIsBoughtOnlyWhenTheStoreAnswersPaid()
+	{
+		ToMode("send ModeCtrl DetermineButton", "wait 0.3");
+		Assert.False(Named("BuyButton").active);
+		Then("send ModeCtrl RightPageButton", "wait 0.3");
+		Assert.True(Named("BuyButton").active);
+		Then("send ModeCtrl LeftPageButton");
+		Assert.False(Named("BuyButton").active);
+		Then("send ModeCtrl RightPageButton", "wait 0.3", "send ModeCtrl BuyBunney");
+		Assert.Contains("nima==nima", output.ToString());
+		Assert.Equal(new[] { true, true }, Shown("BuyButton", "Lock"));
+		Assert.Equal(0, PlayerPrefs.GetInt("KungfuState"));
+		Store.paid = true;
+		Then("send ModeCtrl BuyBunney");
+		Assert.Equal(new[] { false, false }, Shown("BuyButton", "Lock"));
+		Assert.Equal(44, PlayerPrefs.GetInt("KungfuState"));
+		Then("send ModeCtrl LeftPageButton", "send ModeCtrl RightPageButton", "wait 0.3");
+		Assert.False(Named("BuyButton").active);
+	}
+
+	[Fact]
+	public void EscapeInModeLoadsTheLogo()
+	{
+		ToMode("escape");
+		Assert.Equal("Logo", Application.loadedLevelName);
 	}
 }
