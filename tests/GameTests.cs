@@ -9,6 +9,7 @@ using Xunit;
 /// </summary>
 public class GameTests
 {
+	static readonly string[] bricks = Enumerable.Range(0, 10).Select(i => "Brick" + i).ToArray();
 	StringWriter output = new StringWriter();
 
 	public GameTests()
@@ -34,8 +35,42 @@ public class GameTests
 
 	StringWriter ToMode(params string[] commands) => Run(new[] { "wait 4.5", "click PlayButton", "wait 0.1" }.Concat(commands).ToArray());
 
-	static GameObject Named(string name) => Engine.objects.First(o => o.name == name);
+	StringWriter ToGamePlay(int background, int choose, params string[] commands) => ToMode(new[] { "send ModeCtrl " + (background == 1 ? "RightPageButton" : "LeftPageButton"), "send ModeCtrl DetermineButton", "send ModeCtrl " + (choose == 1 ? "RightPageButton" : "LeftPageButton"), "send ModeCtrl DetermineButton", "wait 0.5" }.Concat(commands).ToArray());
+
+	/// <summary>
+	/// Waits while the meter swings up until its next value gives a strike of n.
+	/// </summary>
+	void Aim(int n)
+	{
+		Strength meter = Get<Strength>("Triangle");
+		float last;
+		int frames = 0;
+		do
+		{
+			last = meter.strength;
+			Then("wait 0.04");
+		}
+		while (!(meter.strength > last && 2 * meter.strength - last > n - 0.8f && 2 * meter.strength - last < n - 0.2f) && ++frames < 90);
+	}
+
+	void Strike(int n)
+	{
+		Then("click StateButton");
+		Aim(n);
+		Then("tilt", "wait 3");
+	}
+
+	static GameObject Named(string name) => GameObject.Find(name) ?? Engine.objects.First(o => o.name == name);
+
 	static T Get<T>(string name) where T : Component => Named(name).GetComponent<T>();
+
+	static float X(string name) => Named(name).transform.position.x;
+
+	static string[] Texts(params string[] names) => names.Select(n => Get<SpriteText>(n).Text).ToArray();
+
+	static string[] Anims(params string[] names) => names.Select(n => Get<PackedSprite>(n).anim).ToArray();
+
+	static bool[] Shown(params string[] names) => names.Select(n => Named(n).active).ToArray();
 
 	[Fact]
 	public void IntroPlaysTheMovieThenLoadsTheLogo()
@@ -100,11 +135,20 @@ public class GameTests
 		AudioListener.volume = 1;
 		Then("wait 4.5", "click PlayButton", "wait 0.1");
 		Assert.Equal(0, AudioListener.volume);
+		AudioListener.volume = 1;
+		Then("send ModeCtrl DetermineButton", "send ModeCtrl DetermineButton", "wait 0.5");
+		string[] icons = { "MusicFalse", "MusicTrue", "MusicIcon" };
+		Assert.Equal(0, AudioListener.volume);
+		Assert.Equal(new[] { true, false, false }, Shown(icons));
+		Then("click MusicFalse");
+		Assert.Equal((1f, 0), (AudioListener.volume, PlayerPrefs.GetInt("musicNum")));
+		Assert.Equal(new[] { false, true, true }, Shown(icons));
+		Then("click MusicTrue");
+		Assert.Equal((0f, 1), (AudioListener.volume, PlayerPrefs.GetInt("musicNum")));
+		Assert.Equal(new[] { true, false, false }, Shown(icons));
+		Run("wait 0.1");
+		Assert.Equal(0, AudioListener.volume);
 	}
-
-	static float X(string name) => Named(name).transform.position.x;
-
-	static bool[] Shown(params string[] names) => names.Select(n => Named(n).active).ToArray();
 
 	[Fact]
 	public void ModePagesBackgroundsThenConfirmsToTheCharacterPageAndBack()
@@ -159,5 +203,102 @@ public class GameTests
 	{
 		ToMode("escape");
 		Assert.Equal("Logo", Application.loadedLevelName);
+	}
+
+	[Theory]
+	[InlineData(0, 0, "Scene(Clone)", "Player", "Shadow")]
+	[InlineData(1, 1, "BackGround1(Clone)", "Rabbit", "RabbitShadow")]
+	public void GamePlaySetsUpTheChosenBackgroundAndCharacter(int background, int choose, string scene, string character, string shadow)
+	{
+		ToGamePlay(background, choose);
+		Assert.Equal(100, Assert.Single(Engine.objects, o => o.name.EndsWith("(Clone)")).transform.position.z);
+		Assert.Equal(scene, Engine.objects.Single(o => o.name.EndsWith("(Clone)")).name);
+		Assert.Equal(new[] { true, false, false, false }, Shown(character + "Idle", character + "Hit", character + "Win", character + "Failure"));
+		Assert.Equal(0, X(shadow));
+		Assert.Equal(0, Named("Help").transform.position.y);
+		Assert.Equal(new[] { "1", "0", "0", "10", "0" }, Texts("Level", "Score", "Total", "Mission", "Smash0"));
+	}
+
+	[Fact]
+	public void ClickingHelpSlidesItAway()
+	{
+		ToGamePlay(0, 0, "click Help", "wait 0.4");
+		Assert.Equal(-80, Named("Help").transform.position.y);
+	}
+
+	[Fact]
+	public void AStrikeLocksTheMeterThenSwingsBreaksBricksAndScores()
+	{
+		ToGamePlay(0, 0);
+		Input.mousePosition = Camera.main.WorldToScreenPoint(Named("StateButton").transform.position);
+		Input.mouseButtons[0] = true;
+		Then("wait 0.04");
+		Assert.Equal("click", Get<PackedSprite>("StateButton").anim);
+		Assert.All(Anims(bricks), a => Assert.Equal("0", a));
+		Input.mouseButtons[0] = false;
+		Then("wait 0.04");
+		Assert.Equal("default", Get<PackedSprite>("StateButton").anim);
+		Aim(10);
+		Then("tilt");
+		Strength meter = Get<Strength>("Triangle");
+		float locked = meter.strength;
+		Then("wait 1.95");
+		Assert.Equal((locked, true, false), (meter.strength, Named("PlayerIdle").active, Named("PlayerHit").active));
+		Then("wait 0.1");
+		Assert.Equal((false, true), (Named("PlayerIdle").active, Named("PlayerHit").active));
+		Assert.EndsWith("sound: PLAYSound plays Swing\n", output.ToString());
+		Assert.Equal("0", Get<PackedSprite>("Shadow/Cmmence").anim);
+		Then("wait 0.3");
+		Assert.Equal(1, Named("Stars").transform.localScale.x);
+		Then("wait 0.2");
+		Assert.Equal((10, 1f), (meter.strengthNum, Named("Blast").transform.localScale.x));
+		Assert.All(Anims(bricks), a => Assert.Contains(a, new[] { "1", "2", "3" }));
+		Then("wait 0.3");
+		Assert.Equal(new[] { "1000", "10", "10" }, Texts("Score", "Total", "Smash0"));
+		Assert.Equal((true, false), (Named("PlayerIdle").active, Named("PlayerHit").active));
+		Strike(4);
+		Assert.Equal(new[] { "1400", "14", "4" }, Texts("Score", "Total", "Smash1"));
+		Assert.Equal(new[] { "1", "1", "1", "1", "0", "0" }, Anims(bricks).Take(6).Select(a => a == "0" ? "0" : "1"));
+	}
+
+	[Fact]
+	public void FiveStrikesReachingTheMissionWinTheLevelAndLevelNineWrapsToOne()
+	{
+		ToGamePlay(0, 0);
+		for (int i = 0; i < 5; i++)
+			Strike(2);
+		Assert.Equal((true, "0"), (Named("PlayerWin").active, Get<PackedSprite>("Shadow/Win").anim));
+		Then("wait 3");
+		Assert.Equal(new[] { "2", "15", "0", "0" }, Texts("Level", "Mission", "Smash0", "Smash4"));
+		Assert.Equal(new[] { true, false }, Shown("PlayerIdle", "PlayerWin"));
+		for (int i = 0; i < 40; i++)
+		{
+			Strike(10);
+			if (i % 5 == 4)
+				Then("wait 3");
+		}
+		Assert.Equal(new[] { "1", "0", "10" }, Texts("Level", "Score", "Mission"));
+	}
+
+	[Fact]
+	public void FiveStrikesShortOfTheMissionFailBackToMode()
+	{
+		ToGamePlay(0, 0);
+		Strike(1);
+		Assert.Equal(0, Named("Stars").transform.localScale.x);
+		for (int i = 0; i < 4; i++)
+			Strike(2);
+		Assert.Equal((true, "0"), (Named("PlayerFailure").active, Get<PackedSprite>("Shadow/Failure").anim));
+		Then("wait 1.9");
+		Assert.Equal("GamePlay", Application.loadedLevelName);
+		Then("wait 0.2");
+		Assert.Equal("Mode", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void EscapeInGamePlayLoadsMode()
+	{
+		ToGamePlay(0, 0, "escape");
+		Assert.Equal("Mode", Application.loadedLevelName);
 	}
 }
