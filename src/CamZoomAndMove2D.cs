@@ -107,7 +107,7 @@ public class CamZoomAndMove2D : MonoBehaviour
 	{
 		Vector3 touchPos = myCam.ScreenToWorldPoint(Input.touches[0].position);
 		//Position of one fingers moving.
-		if( Input.touches[0].phase == TouchPhase.Began || lastTouchCount!=0)
+		if( Input.touches[0].phase == TouchPhase.Began || lastTouchCount!=1)
 			orgPosition = touchPos;
 		else
 		{
