@@ -10,7 +10,7 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum KeyCode { Escape }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved }
 	public enum RuntimePlatform { WindowsPlayer, IPhonePlayer, Android }
 
 	public struct Touch

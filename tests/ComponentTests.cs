@@ -85,11 +85,11 @@ public class ComponentTests
 		Camera camera = zoom.camera;
 		// Size 5 is raised to the minimum 6, and the view, 9 wide each side, is pushed inside x 20.
 		Assert.Equal((6f, 11f), (camera.orthographicSize, zoom.transform.position.x));
-		Input.mousePosition = new Vector3(480, 320);
+		Input.mousePosition = new Vector3(480, 320, 0);
 		Input.mouseButtons[2] = true;
 		Engine.Frame(0.1f);
 		Vector3 grabbed = camera.ScreenToWorldPoint(Input.mousePosition);
-		Input.mousePosition = new Vector3(580, 300);
+		Input.mousePosition = new Vector3(580, 300, 0);
 		Engine.Frame(0.1f);
 		Vector3 under = camera.ScreenToWorldPoint(Input.mousePosition);
 		Assert.Equal((grabbed.x, grabbed.y), (under.x, under.y));

@@ -121,7 +121,7 @@ public class GameTests
 	[Fact]
 	public void BackgroundMusicIsKeptThroughTheNextScene()
 	{
-		Run("wait 4.5", "click PlayButton", "wait 1");
+		ToMode("wait 1");
 		Assert.Equal("Mode", Application.loadedLevelName);
 		Assert.True(Assert.Single(Engine.objects, o => o.name == "BGSound").GetComponent<AudioSource>().isPlaying);
 	}
