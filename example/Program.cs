@@ -63,7 +63,7 @@ public static class Program
 	}
 
 	// Inactive objects too, so that show can tell them.
-	static GameObject Named(string name) => GameObject.Find(name) ?? Engine.objects.First(o => o.name == name);
+	public static GameObject Named(string name) => GameObject.Find(name) ?? Engine.objects.First(o => o.name == name);
 
 	static string Describe(GameObject o)
 	{

@@ -60,7 +60,7 @@ public class GameTests
 		Then("tilt", "wait 3");
 	}
 
-	static GameObject Named(string name) => GameObject.Find(name) ?? Engine.objects.First(o => o.name == name);
+	static GameObject Named(string name) => Program.Named(name);
 
 	static T Get<T>(string name) where T : Component => Named(name).GetComponent<T>();
 
