@@ -14,9 +14,7 @@ public static class Scenes
 		return o;
 	}
 
-	static T Add<T>(string name, GameObject parent) where T : Component => Obj(name, 0, 0, 50, parent).AddComponent<T>();
-
-	static T Add<T>(string name) where T : Component => Obj(name).AddComponent<T>();
+	static T Add<T>(string name, GameObject parent = null) where T : Component => Obj(name, 0, 0, 50, parent).AddComponent<T>();
 
 	static GameObject Button(string name, string tag, float x, float y, float z = 50)
 	{

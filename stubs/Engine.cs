@@ -178,7 +178,7 @@ namespace UnityEngine
 				Load(levelToLoad.Value);
 		}
 
-		static List<MonoBehaviour> Live() => scripts.Where(s => s.enabled && s.gameObject.active && objects.Contains(s.gameObject)).ToList();
+		static List<MonoBehaviour> Live() => scripts.Where(s => s.enabled && s.gameObject.active).ToList();
 
 		static void Load(int index)
 		{
