@@ -130,7 +130,7 @@ public class CamZoomAndMove2D : MonoBehaviour
 		float _dis = Vector3.Distance(Input.touches[0].position , Input.touches[1].position);
 		// The ratio is taken from the gap when the second finger lands; orgScale 10 with 100 px
 		// grown to 200 px asks for 20, clamped to 12 by default.
-		if(Input.touches[1].phase == TouchPhase.Began)
+		if(Input.touches[1].phase == TouchPhase.Began || lastTouchCount!=2)
 			SetOrgScaleInfo(_dis);
 		else
 			SetScale(orgScale*_dis/orgDis);

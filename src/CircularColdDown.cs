@@ -60,11 +60,24 @@ public class CircularColdDown : MonoBehaviour {
 				0,4,5
 			};
 		}
+		else
+		{
+			vts = mesh.vertices;
+			uv = mesh.uv;
+		}
 	}
 	
 	void Awake ()
 	{
 		GetMesh();
+	}
+	
+	void Update ()
+	{
+		if(oldValue != precent)
+		{
+			SetMesh(precent);
+		}
 	}
 	
 	void SetMesh(float newPrecent )

@@ -32,9 +32,9 @@ public class Loading : MonoBehaviour
 	void Start ()
 	{
 	 	//初始化
-		color.b = 128;
-		color.g = 128;
-		color.r = 128;
+		color.b = 0.5f;
+		color.g = 0.5f;
+		color.r = 0.5f;
 		
 		// A zero-time fade first makes the object invisible so the later fade starts from
 		// transparent.

@@ -143,12 +143,19 @@ public class ComponentTests
 		Assert.Equal(new[] { Vector3.zero, Vector3.up, Vector3.up, Vector3.up, Vector3.up, Vector3.up }, mesh.vertices);
 		Assert.Equal(12, mesh.triangles.Length);
 		cold.precent = 0.6f;
-		cold.gameObject.SendMessage("OnDrawGizmosSelected");
+		Engine.Frame(0.1f);
 		Assert.Equal(new[] { Vector3.zero, Vector3.up, Vector3.up, Vector3.right, Vector3.up * -1 }, mesh.vertices.Take(5));
 		Assert.Equal(-0.5878f, mesh.vertices[5].x, 4);
 		Assert.Equal(-0.8090f, mesh.vertices[5].y, 4);
 		Assert.Equal(new[] { new Vector2(1, 0.5f), new Vector2(0.5f, 0) }, mesh.uv.Skip(3).Take(2));
 		Assert.Equal(0.2061f, mesh.uv[5].x, 4);
 		Assert.Equal(0.0955f, mesh.uv[5].y, 4);
+		// A fan on a filter that already holds a mesh redraws that mesh.
+		GameObject other = new GameObject("Other");
+		other.AddComponent<MeshFilter>().sharedMesh = mesh;
+		other.AddComponent<CircularColdDown>().precent = 0.25f;
+		other.SendMessage("OnDrawGizmosSelected");
+		Assert.Equal(new[] { Vector3.up, Vector3.right }, mesh.vertices.Skip(3).Take(2));
+		Assert.Equal(1, mesh.vertices[5].x, 4);
 	}
 }
