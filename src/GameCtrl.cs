@@ -30,7 +30,7 @@ public class GameCtrl : MonoBehaviour {
 	
 	private int backGround;//背景
 	private int choose;//人物
-	private string name;//阴影
+	private string shadowPath;//阴影
 	
 	//运算模块
 	public SpriteText leve;//关卡数
@@ -51,18 +51,18 @@ public class GameCtrl : MonoBehaviour {
 		//选择背景
 		if(backGround == 0)
 		{
-			GameObject scene_1 = (GameObject)Instantiate(Resources.Load("Scene"),new Vector3(0,0,100),transform.rotation);
+			Instantiate(Resources.Load("Scene"),new Vector3(0,0,100),transform.rotation);
 		}
 		else
 		{
-			GameObject scene_2 = (GameObject)Instantiate(Resources.Load("BackGround1"),new Vector3(0,0,100),transform.rotation);
+			Instantiate(Resources.Load("BackGround1"),new Vector3(0,0,100),transform.rotation);
 		}
 		//选择人物
 		if(choose == 0)
 		{
 			// Prefix for the shadow sprites looked up by name in SmashBrick and AlterNumerical, so
 			// it must match the scene hierarchy.
-			name = "Shadow/";
+			shadowPath = "Shadow/";
 		 	// Index 0 stays active as the idle pose; the other poses start hidden.
 		 	for(int i =1;i<player.Length;i++)
 			{
@@ -72,7 +72,7 @@ public class GameCtrl : MonoBehaviour {
 		}
 		else
 		{
-			name = "RabbitShadow/";
+			shadowPath = "RabbitShadow/";
 		 	for(int i =1;i<rabbit.Length;i++)
 			{
 				rabbit[i].active = false;
@@ -121,9 +121,9 @@ public class GameCtrl : MonoBehaviour {
 		// Brick0 up to Brick9 for a strength of 10.
 		for(int i=0;i<strength.strengthNum;i++)
 		{
-			PackedSprite brickName = GameObject.Find("Board/Brick" + i).GetComponent<PackedSprite>();
+			PackedSprite brickSprite = GameObject.Find("Board/Brick" + i).GetComponent<PackedSprite>();
 			int brickRandom = Random.Range(1, 4);
-			brickName.PlayAnim(brickRandom);
+			brickSprite.PlayAnim(brickRandom);
 		}
 		
 		// The 0.3 s delay lets the break animation start before the score and pose change.
@@ -151,7 +151,7 @@ public class GameCtrl : MonoBehaviour {
 			}
 
 			
-			PackedSprite shadowCommence = GameObject.Find(name+"Cmmence").GetComponent<PackedSprite>();
+			PackedSprite shadowCommence = GameObject.Find(shadowPath+"Cmmence").GetComponent<PackedSprite>();
 			shadowCommence.PlayAnim("0");
 			
 			// Stars only show on a maximum strike of 10.
@@ -207,12 +207,12 @@ public class GameCtrl : MonoBehaviour {
 		
 		smashBrickIndex++;
 		
-// After the fifth strike the index reaches 5. With missionNum 10, totals of 10 or more win and
-// lower totals fail.
-if(smashBrickIndex > 4 && smashBrickTotal >= missionNum)
+		// After the fifth strike the index reaches 5. With missionNum 10, totals of 10 or more win and
+		// lower totals fail.
+		if(smashBrickIndex > 4 && smashBrickTotal >= missionNum)
 		{
 			//隐藏人物
-			StartOne();
+			HidePoses();
 			if(choose == 0)
 			{
 				player[2].active = true;
@@ -222,7 +222,7 @@ if(smashBrickIndex > 4 && smashBrickTotal >= missionNum)
 				rabbit[2].active = true;
 			}
 			
-			PackedSprite shadowWin = GameObject.Find(name+"Win").GetComponent<PackedSprite>();
+			PackedSprite shadowWin = GameObject.Find(shadowPath+"Win").GetComponent<PackedSprite>();
 			shadowWin.PlayAnim("0");
 			// Input stays off until Win turns it back on; Failure leaves the scene instead.
 			buttonEvent.buttonCtrl = false;
@@ -232,7 +232,7 @@ if(smashBrickIndex > 4 && smashBrickTotal >= missionNum)
 		else if(smashBrickIndex > 4 && smashBrickTotal < missionNum)
 		{
 			//隐藏人物
-			StartOne();
+			HidePoses();
 			if(choose == 0)
 			{
 				player[3].active = true;
@@ -242,7 +242,7 @@ if(smashBrickIndex > 4 && smashBrickTotal >= missionNum)
 				rabbit[3].active = true;
 			}
 			
-			PackedSprite shadowFailure = GameObject.Find(name+"Failure").GetComponent<PackedSprite>();
+			PackedSprite shadowFailure = GameObject.Find(shadowPath+"Failure").GetComponent<PackedSprite>();
 			shadowFailure.PlayAnim("0");
 			buttonEvent.buttonCtrl = false;
 			
@@ -274,7 +274,7 @@ if(smashBrickIndex > 4 && smashBrickTotal >= missionNum)
 		}
 		
 		// Hides the win pose before the idle pose is shown again.
-		StartOne();
+		HidePoses();
 		
 		//调用人物
 		if(choose == 0)
@@ -286,7 +286,7 @@ if(smashBrickIndex > 4 && smashBrickTotal >= missionNum)
 			rabbit[0].active = true;
 		}
 		
-		StartTwo();
+		ResetStrikes();
 		Numerical();
 		buttonEvent.buttonCtrl = true;
 	}
@@ -301,7 +301,7 @@ if(smashBrickIndex > 4 && smashBrickTotal >= missionNum)
 	
 	
 	//隐藏人物
-	void StartOne()
+	void HidePoses()
 	{
 		//隐藏人物
 		if(choose == 0)
@@ -321,7 +321,7 @@ if(smashBrickIndex > 4 && smashBrickTotal >= missionNum)
 	}
 	
 	//重新赋值
-	void StartTwo()
+	void ResetStrikes()
 	{
 		//赋值砸砖
 		for(int u=0;u<5;u++)
@@ -332,8 +332,8 @@ if(smashBrickIndex > 4 && smashBrickTotal >= missionNum)
 		//赋值方块
 		for(int u=0;u<10;u++)
 		{
-			PackedSprite brickName = brick[u].GetComponent<PackedSprite>();
-			brickName.PlayAnim("0");
+			PackedSprite brickSprite = brick[u].GetComponent<PackedSprite>();
+			brickSprite.PlayAnim("0");
 		}
 	}
 }
