@@ -15,7 +15,7 @@ public class ModeCtrl : MonoBehaviour
 	/// 1 means the scene page is shown and 2 the character page; DetermineButton and GoBack move
 	/// between them.
 	/// </summary>
-	private int detemineIndex;
+	private int determineIndex;
 	private int pageIndex;
 	private int playerIndex;
 	#endregion
@@ -31,7 +31,7 @@ public class ModeCtrl : MonoBehaviour
 	{
 		pageIndex = 0;
 		playerIndex = 0;
-		detemineIndex = 1;
+		determineIndex = 1;
 		
 		// A value of 44 marks the purchase as done, matching what PurchaseSuccess stores.
 		isBunneyPurchased = PlayerPrefs.GetInt("KungfuState");
@@ -61,7 +61,7 @@ public class ModeCtrl : MonoBehaviour
 	{
 		ButtonClip(buttonClip);
 		
-		if(detemineIndex == 1)
+		if(determineIndex == 1)
 		{
 			//关闭场景选择按钮
 			sceneChoose.active = false;
@@ -76,20 +76,16 @@ public class ModeCtrl : MonoBehaviour
 				player[i].active = true;
 			}		
 					
-			detemineIndex = detemineIndex + 1;
+			determineIndex = determineIndex + 1;
 		}
-		else if(detemineIndex == 2)
+		else if(determineIndex == 2)
 		{
 			// These keys are read by GameCtrl and Strength in the GamePlay scene and must be
 			// written before it loads.
 			PlayerPrefs.SetInt("BackGround",pageIndex);
 			backBtn.active = true;
 			//点击人物
-			if(playerIndex == 0){
-				PlayerPrefs.SetInt("Choose", playerIndex);
-			}else{
-				PlayerPrefs.SetInt("Choose", playerIndex);
-			}
+			PlayerPrefs.SetInt("Choose", playerIndex);
 			
 			Application.LoadLevel("GamePlay");
 		}
@@ -98,7 +94,7 @@ public class ModeCtrl : MonoBehaviour
 	//向右翻页按钮
 	void RightPageButton()
 	{
-		if(detemineIndex == 1)
+		if(determineIndex == 1)
 		{
 			// Only two pages exist, so paging stops at index 1 and the pages slide by 40 units.
 			if(pageIndex == 0)
@@ -125,7 +121,7 @@ public class ModeCtrl : MonoBehaviour
 	//向左翻页按钮
 	void LeftPageButton()
 	{	
-		if(detemineIndex == 1)
+		if(determineIndex == 1)
 		{
 			if(pageIndex == 1)
 			{
@@ -197,7 +193,7 @@ public class ModeCtrl : MonoBehaviour
 	void GoBack()
 	{
 		//显示场景选择界面
-		detemineIndex = detemineIndex - 1;
+		determineIndex = determineIndex - 1;
 		characterChoose.active = false;
 		sceneChoose.active = true;
 		
