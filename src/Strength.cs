@@ -52,7 +52,6 @@ public class Strength : MonoBehaviour
 		//运算
 		if(playAnimBool == true)
 		{
-			transform.position = transform.position;
 			// Truncating 0 to 10 and adding 1 gives 1 to 11; only 9.0 to 9.99 gives exactly 10.
 			strengthNum = (int)strength+1;
 		}		
