@@ -115,9 +115,9 @@ public class CircularColdDown : MonoBehaviour {
 		
 		Quaternion rot = Quaternion.Euler(0,0,-360*precent);
 		vts [5] = (rot*Vector3.up);
-		Vector2 toucu = vts[5]*0.5f;
+		Vector2 uvOffset = vts[5]*0.5f;
 		vts[5] *= size;
-		uv[5] = new Vector2(0.5f,0.5f)+toucu;
+		uv[5] = new Vector2(0.5f,0.5f)+uvOffset;
 		
 		mesh.vertices = vts;
 		mesh.uv = uv;
