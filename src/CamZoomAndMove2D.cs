@@ -33,7 +33,7 @@ public class CamZoomAndMove2D : MonoBehaviour
 		// Returns the local offset that pushes the view back inside that rectangle; zero when it
 		// already fits.
 		Vector3 reValue = Vector3.zero;
-		float ratio = ((float)Screen.width/(float)Screen.height);
+		float ratio = (float)Screen.width/Screen.height;
 		Vector3 toP = myTransform.InverseTransformPoint(centerPoint)*-1;
 		
 		float up_d,right_d,left_d,down_d;
@@ -111,7 +111,7 @@ public class CamZoomAndMove2D : MonoBehaviour
 			orgPosition = touchPos;
 		else
 		{
-			SetMove(myCam.ScreenToWorldPoint(Input.touches[0].position));
+			SetMove(touchPos);
 		}
 		
 	}	
