@@ -112,13 +112,13 @@ public class Loading : MonoBehaviour
 		if(Physics.Raycast(raycastPos,out hit,raycastLength)&& hit.collider.tag == "more")
 		{
 			ButtonClip();
-			ShowProm();
+			QuitGame();
 		}
 	}
 	
 	
 	//退出程序
-	void ShowProm()
+	void QuitGame()
 	{
 		Application.Quit();
 	}
